@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BackButton : MonoBehaviour {
+    void Update() {
+        if (Input.GetKeyDown(KeyCode.Escape)) {
+            Application.Quit();
+        }
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class GreenHead : MonoBehaviour {
+	private float t;
+	private Renderer renderer1;
+	public Color GoodColor = Color.white;
+	public Color BadColor = Color.green;
+
+	// Use this for initialization
+	void Start () {
+		renderer1 = this.GetComponent<Renderer>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		t = Mathf.Clamp01((float)((SerializableSingleton<GameState>.instance.ParamAverage() - 0.1)/0.1));
+		renderer1.material.color = Mathfx.Lerp(BadColor, GoodColor, t );
+	}
+}

@@ -1,0 +1,93 @@
+using UnityEngine;
+
+/// <summary>
+/// Flips a memory card: a show value 0..1 turns the front 0..180 degrees about Y, and a separate
+/// dismiss value fades it out.
+/// </summary>
+public class PexesoPiece : MonoBehaviour {
+	private const float ANIM_TIME = 0.22f;
+	
+	private GameObject Front;
+	private GameObject Back;
+	
+	private bool mDissmissed = false;
+	private float mShowAnim = 0f;
+	private float mDismissAnim = 0f;
+	private bool mShowed = false;
+	
+	private CanvasRenderer mRenderer1;
+	private CanvasRenderer mRenderer2;
+	
+	#region Unity Methods
+	
+	/// <summary>
+	/// Needs children "Front" and "Front/Back" with CanvasRenderers; Reset in Start relies on these
+	/// lookups having run.
+	/// </summary>
+	void Awake() {
+		Front = transform.Find ("Front").gameObject;
+		Back = Front.transform.Find ("Back").gameObject;
+		
+		mRenderer1 = Front.GetComponent<CanvasRenderer>();
+		mRenderer2 = Back.GetComponent<CanvasRenderer>();
+	}
+	
+	void Start() {
+		Reset ();
+	}
+	
+	void Update() {
+		// Rate 1/.5 makes a full flip take 0.5 s of unscaled time, so it still runs while the game
+		// is paused.
+		if (mShowed)
+			mShowAnim += Time.unscaledDeltaTime * (1.0f / .5f);
+		else
+			mShowAnim -= Time.unscaledDeltaTime * (1.0f / .5f);
+		
+		mShowAnim = Mathf.Clamp01(mShowAnim);
+		Front.transform.localRotation = Quaternion.AngleAxis(180f * mShowAnim, Vector3.up);
+		// The back face shows only until the card has turned past halfway (90 degrees).
+		Back.SetActive(mShowAnim < 0.5f);
+		
+		// Dismiss only ever fades out; only Reset brings a dismissed card back.
+		if (mDissmissed)
+			mDismissAnim += Time.unscaledDeltaTime * (1.0f / 0.5f);
+		
+		mDismissAnim = Mathf.Clamp01 (mDismissAnim);
+		mRenderer1.SetAlpha(1f - mDismissAnim);
+		mRenderer2.SetAlpha(1f - mDismissAnim);
+	}
+	
+	#endregion
+	
+	#region Public Methods
+	
+	public void Show() {
+		mShowed = true;
+	}
+	
+	public void Hide() {
+		mShowed = false;
+	}
+	
+	public void Reset() {
+		Back.SetActive(true);
+		mRenderer1.SetAlpha(1f);
+		mRenderer2.SetAlpha(1f);
+		
+		mDissmissed = false;
+		mShowed = false;
+		mShowAnim = 0f;
+		mDismissAnim = 0f;
+	}
+	
+	public void Dissmiss() {
+		mDissmissed = true;
+	}
+	
+	public bool isDissmissed() {
+		return mDissmissed;
+	}
+	
+	#endregion
+}
