@@ -23,6 +23,10 @@ public class Dialog : MonoBehaviour {
 	public GameObject Content;
 	public GameObject Loading;
 
+	public void ShowDialog(string title, string button1text, UnityAction button1action) {
+		ShowDialog (title, button1text, button1action, null, null);
+	}
+
 	public void ShowDialog(string title, string button1text, UnityAction button1action, string button2text, UnityAction button2action) {
 		ShowDialog (title, button1text, button1action, button2text, button2action, null);
 	}

@@ -41,7 +41,7 @@ public class InAppManager : MonoBehaviour {
 		
 	}
 	
-	private static void OnRetrieveProductsFinised(BillingResult result) 
+	public static void OnRetrieveProductsFinised(BillingResult result) 
 	{
 		AndroidInAppPurchaseManager.ActionRetrieveProducsFinished -= OnRetrieveProductsFinised;
 		

@@ -8,6 +8,7 @@ public partial class SerializableDictionary<TKey, TValue> : Dictionary<TKey, TVa
     #region Constructors
  
     public SerializableDictionary() { }
+    public SerializableDictionary(IDictionary<TKey, TValue> dictionary) : base(dictionary) { }
     
     #endregion
 

@@ -1,0 +1,42 @@
+// Stand-in for UnityEngine.Animator: no animation runs; Play/CrossFade set the current state, triggers and bools are only kept.
+using System.Collections.Generic;
+
+namespace UnityEngine {
+	public struct AnimatorStateInfo {
+		public int fullPathHash { get; internal set; }
+		public int shortNameHash { get; internal set; }
+		// True for the full path ("Base.Play.play_breath") or its last part ("play_breath").
+		public bool IsName(string name) {
+			int hash = Animator.StringToHash(name);
+			return hash == fullPathHash || hash == shortNameHash;
+		}
+	}
+
+	public class Animator : Behaviour {
+		static Dictionary<int, string> names = new Dictionary<int, string>();
+		AnimatorStateInfo state;
+		Dictionary<string, bool> bools = new Dictionary<string, bool>();
+		public float speed = 1f;
+		public string LastTrigger;
+
+		// FNV-1a: stable across runs; the name is remembered so a hash can be resolved back.
+		public static int StringToHash(string name) {
+			uint h = 2166136261;
+			foreach (char c in name) { h ^= c; h *= 16777619; }
+			names[(int)h] = name;
+			return (int)h;
+		}
+
+		public void Play(string stateName) { Play(StringToHash(stateName)); }
+		public void Play(int stateNameHash) {
+			string name;
+			state.fullPathHash = stateNameHash;
+			state.shortNameHash = names.TryGetValue(stateNameHash, out name) ? StringToHash(name.Substring(name.LastIndexOf('.') + 1)) : stateNameHash;
+		}
+		public void CrossFade(int stateNameHash, float transitionDuration, int layer) { Play(stateNameHash); }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return state; }
+		public void SetTrigger(string name) { LastTrigger = name; }
+		public void SetBool(string name, bool value) { bools[name] = value; }
+		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+	}
+}

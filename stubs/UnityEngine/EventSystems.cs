@@ -1,0 +1,13 @@
+// Stand-in for UnityEngine.EventSystems: the pointer handler interfaces and PointerEventData.
+namespace UnityEngine.EventSystems {
+	public interface IEventSystemHandler {}
+	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
+	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
+	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+
+	public class PointerEventData {
+		public Vector2 position;
+		public PointerEventData() {}
+	}
+}
