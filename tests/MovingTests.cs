@@ -1,0 +1,37 @@
+using UnityEngine;
+using Xunit;
+
+// Job 4: moving about between the screens of Main.
+public class MovingTests {
+	[Fact]
+	public void ScreensOpenFromMainAndGoBackThroughTheStack() {
+		Game.Start();
+		Game.Run("click Canvas/Dialog/Content/Button1", "click Canvas/Main/TopMenu/Items/Wear");
+		Assert.True(Game.Active("Canvas/Wear"));
+		Assert.False(Game.Active("Canvas/Main"));
+		Assert.Equal("wear", Game.Get<UnityEngine.UI.Image>("Canvas/Background").sprite.name);
+		Game.Run("click Canvas/Wear/Home/Back");
+		Assert.True(Game.Active("Canvas/Main"));
+		Game.Run("click Canvas/Main/TopMenu/Items/More", "click Canvas/More/Restore");
+		Assert.True(Game.Active("Canvas/InApp/Restore"));
+		Game.Run("click Canvas/InApp/Back");
+		Assert.True(Game.Active("Canvas/More"));
+		Game.Run("click Canvas/More/Back", "click Canvas/Main/Days");
+		Assert.Contains("Canvas/Days/Count: 0", Game.Show());
+		// Back from a stack that holds only Main, then from an empty one: Main both times.
+		Game.Run("click Canvas/Days/Back", "click Canvas/Main/Days", "click Canvas/Days/Back");
+		Assert.True(Game.Active("Canvas/Main"));
+	}
+
+	[Fact]
+	public void MenuTapsAndEscape() {
+		Game.Start();
+		Game.Run("click Canvas/Main/TopMenu/Close");
+		Assert.True(TopMenuAnim.mShow);
+		Game.Run("click Canvas/Main/TouchArea");
+		Assert.Equal("bark", Game.Get<Animator>("Boo").LastTrigger);
+		Assert.Contains("not active", Game.Run("click Canvas/Wear/Home/Back"));
+		Game.Run("key escape");
+		Assert.True(Engine.QuitRequested);
+	}
+}

@@ -1,0 +1,25 @@
+using System.IO;
+using Xunit;
+
+// Jobs 1 and 2: the start opens the tutorial on a first run and Main once a state is saved.
+public class StartTests {
+	[Fact]
+	public void FirstRunShowsTheTutorial() {
+		Game.Start(tutorialSeen: false);
+		Assert.StartsWith("[TutorialIos]", Game.Show());
+		Assert.Contains("Meet Boo", Game.Show());
+	}
+
+	[Fact]
+	public void SavedStateOpensMainWithItsCoins() {
+		Game.Start(before: () => {
+			ShopState.instance.Coins = 1234;
+			ShopState.instance.Save();
+			GameSettings.instance.Save();
+			Game.Reload();
+		});
+		string screen = Game.Show();
+		Assert.StartsWith("[Main]", screen);
+		Assert.Contains("Canvas/Coins/Value: 1234", screen);
+	}
+}
