@@ -37,6 +37,7 @@ public class MainSceneScript : MonoBehaviour
         SoundSlider.onValueChanged.AddListener(OnSoundChanged);
         SoundSlider.value = GameSettings.instance.SoundVolume;
 
+        GameSettings.instance.TutorialVisited = true; // Main is reached, so the tutorial is over
     }
 
     void OnApplicationPause(bool pauseStatus)
@@ -44,6 +45,28 @@ public class MainSceneScript : MonoBehaviour
         if (pauseStatus)
         {
             Save(); //Save when the app is pause
+
+            // The reminders stand for the time away: the lowest need, the death warning and death.
+            ISN_LocalNotificationsController.Instance.CancelAllLocalNotifications();
+            if (GameSettings.instance.Notifications)
+            {
+                SimulationResult warning = Simulation.FirstWarning();
+                ISN_LocalNotificationsController.Instance.ScheduleNotification(new ISN_LocalNotification(DateTime.Now.AddSeconds(warning.ParamTime), ReminderText(warning.ParamType)));
+                ISN_LocalNotificationsController.Instance.ScheduleNotification(new ISN_LocalNotification(DateTime.Now.AddSeconds(warning.DeathWarningTime), "Boo is very weak, come back before it is too late !"));
+                ISN_LocalNotificationsController.Instance.ScheduleNotification(new ISN_LocalNotification(DateTime.Now.AddSeconds(warning.DeathTime), "Boo can't wait any longer, come back to him now !"));
+            }
+        }
+    }
+
+    static string ReminderText(Simulation.ParamType type)
+    {
+        switch (type)
+        {
+            case Simulation.ParamType.Food: return "Boo is hungry, give him something tasty !";
+            case Simulation.ParamType.Fashion: return "Boo needs some new clothes !";
+            case Simulation.ParamType.Health: return "Boo is ill, some medicine is needed.";
+            case Simulation.ParamType.Travel: return "Boo wants to travel somewhere !";
+            default: return "Boo is bored, play with him for a while.";
         }
     }
 

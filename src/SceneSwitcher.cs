@@ -67,8 +67,7 @@ public class SceneSwitcher : MonoBehaviour {
 				SerializableSingleton<GameState>.instance.Food <= SerializableSingleton<GameState>.instance.Health &&
 				SerializableSingleton<GameState>.instance.Food <= SerializableSingleton<GameState>.instance.Play) {
 				
-				// The food branch shows the travel text.
-				spamText = "Boo wants to travel somewhere !";
+				spamText = "Boo is hungry, give him something tasty !";
 			} else { // SerializableSingleton<GameState>.instance.Play
 				spamText = "Boo is bored, play with him for a while.";
 			}

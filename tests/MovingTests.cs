@@ -34,4 +34,27 @@ public class MovingTests {
 		Game.Run("key escape");
 		Assert.True(Engine.QuitRequested);
 	}
+
+	// The first-run hint names the lowest need; ties go to clothes first.
+	[Fact]
+	public void TheFirstHintSpeaksOfTheLowestNeed() {
+		string[][] cases = {
+			new[] { "food", "Boo is hungry, give him something tasty !" },
+			new[] { "fashion", "Boo needs some new clothes !" },
+			new[] { "tie", "Boo needs some new clothes !" },
+		};
+		foreach (string[] c in cases) {
+			Game.Start(before: () => {
+				GameState s = GameState.instance;
+				s.Food = s.Travel = s.Play = s.Fashion = s.Health = 0.8;
+				// A last step in the future holds the needs still, so a tie stays a tie.
+				s.LastSimulationStepDate = s.LastSimulationStepDate.AddDays(1);
+				if (c[0] == "food") s.Food = 0.4;
+				else s.Fashion = 0.4;
+				if (c[0] == "tie") s.Food = 0.4;
+			});
+			Game.Run("wait 3");
+			Assert.Equal(c[1], Game.Text("Canvas/Dialog/Content/Title"));
+		}
+	}
 }

@@ -22,4 +22,17 @@ public class StartTests {
 		Assert.StartsWith("[Main]", screen);
 		Assert.Contains("Canvas/Coins/Value: 1234", screen);
 	}
+
+	[Fact]
+	public void TheTutorialIsShownUntilItHasBeenGoneThrough() {
+		Game.Start(tutorialSeen: false);
+		Game.Run("wait 1", "click Canvas/Tutorial/Page1", "wait 1", "click Canvas/Tutorial/Page2", "wait 1",
+			"click Canvas/Tutorial/Page3", "wait 1", "click Canvas/Tutorial/Page4", "wait 6");
+		Assert.StartsWith("[Main]", Game.Show());
+		Host.Quit();
+		Game.Reload();
+		Host.Boot();
+		Game.Run("wait 6");
+		Assert.StartsWith("[Main]", Game.Show());
+	}
 }

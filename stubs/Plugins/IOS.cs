@@ -32,7 +32,6 @@ public class IOSSocialManager {
 	public static event Action<Result> OnFacebookPostResult;
 }
 
-// Kept ready for the schedule method a later issue adds.
 public class ISN_LocalNotification {
 	public DateTime Date;
 	public string Message;
@@ -45,6 +44,11 @@ public class ISN_LocalNotificationsController {
 
 	public List<ISN_LocalNotification> Scheduled = new List<ISN_LocalNotification>();
 	public List<ISN_LocalNotification> Cancelled = new List<ISN_LocalNotification>();
+
+	public void ScheduleNotification(ISN_LocalNotification notification) {
+		Console.Error.WriteLine("Local notification at " + notification.Date + ": " + notification.Message);
+		Scheduled.Add(notification);
+	}
 
 	public void CancelAllLocalNotifications() {
 		Console.Error.WriteLine("Local notifications: cancel all (" + Scheduled.Count + ")");
