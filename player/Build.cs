@@ -79,9 +79,9 @@ public static class Build {
 		go.AddComponent<OnClick>();
 		Image(go, "Icon");
 		Image(go, "Fill");
-		Image(go, "Badge", false);
+		Label(Image(go, "Badge", false).gameObject, "Text", "locked");
 		Label(Go("LongBadge", go, false), "Text");
-		Image(go, "NotSeen", false);
+		Label(Image(go, "NotSeen", false).gameObject, "Text", "new");
 		return Prefab(go);
 	}
 }

@@ -202,6 +202,8 @@ public static class MainScene {
 		ui.Checked = global::Build.Image(notifications.gameObject, "Checked").gameObject;
 		ui.Checked.AddComponent<ToggleImageColor>();
 		ui.Unchecked = global::Build.Image(notifications.gameObject, "Unchecked").gameObject;
+		global::Build.Label(ui.Checked, "Text", "On");
+		global::Build.Label(ui.Unchecked, "Text", "Off");
 		notifications.onClick.AddListener(ui.Toggle);
 
 		button(more, "Restart", mainScript.Restart);
@@ -339,7 +341,7 @@ public static class MainScene {
 		GameObject row = global::Build.Go("Destination", null);
 		row.AddComponent<Image>();
 		row.AddComponent<Button>();
-		global::Build.Image(row, "Image");
+		global::Build.Label(global::Build.Image(row, "Image").gameObject, "Text", "locked");
 		global::Build.Label(row, "Text");
 		global::Build.Label(row, "Price");
 		shop.ItemPrefab = global::Build.Prefab(row);
@@ -369,6 +371,7 @@ public static class MainScene {
 		scene.dialog = dialog;
 		scene.MedicalConfiguration = medicine();
 		GameObject curtain = global::Build.Image(doctor, "Curtain", false).gameObject;
+		global::Build.Label(curtain, "Text", "(the curtain is drawn)");
 		curtain.AddComponent<AudioSource>();
 		scene.Curtain = curtain;
 		button(doctor, "TouchArea", touch.OnDoctorClick, "Boo");
@@ -448,10 +451,13 @@ public static class MainScene {
 		pexeso.PlayScene = scene;
 		pexeso.Pieces = new PexesoPiece[12];
 		for (int i = 0; i < pexeso.Pieces.Length; i++) {
-			Button piece = global::Build.Button(board, "Piece" + i, null);
+			Button piece = global::Build.Button(board, "Piece" + i, null, "?");
 			PexesoPiece p = piece.gameObject.AddComponent<PexesoPiece>();
-			GameObject front = global::Build.Image(piece.gameObject, "Front").gameObject;
-			global::Build.Image(front, "Back");
+			Image front = global::Build.Image(piece.gameObject, "Front");
+			CardFace face = piece.GetComponentInChildren<Text>(true).gameObject.AddComponent<CardFace>();
+			face.piece = p;
+			face.front = front;
+			face.back = global::Build.Image(front.gameObject, "Back").gameObject;
 			piece.onClick.AddListener(() => pexeso.OnPieceClick(p));
 			pexeso.Pieces[i] = p;
 		}
@@ -534,5 +540,17 @@ public static class MainScene {
 		global::Build.Label(days, "Count").gameObject.AddComponent<UiDays>();
 		button(days, "Back", switcher.GoBack);
 		return days;
+	}
+}
+
+// A memory card's text for `show`: its face's name while it is turned up, "?" while down, empty
+// once dismissed.
+public class CardFace : MonoBehaviour {
+	public PexesoPiece piece;
+	public Image front;
+	public GameObject back;
+
+	void Update() {
+		GetComponent<Text>().text = piece.isDissmissed() ? "" : back.activeSelf ? "?" : front.sprite.name;
 	}
 }

@@ -17,6 +17,9 @@ public class InAppManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
+		// The handlers are static and outlive a reloaded Main scene; taken off first so they run once.
+		AndroidInAppPurchaseManager.ActionProductPurchased -= OnProductPurchased;
+		AndroidInAppPurchaseManager.ActionProductConsumed -= OnProductConsumed;
 		AndroidInAppPurchaseManager.ActionProductPurchased += OnProductPurchased;
 		AndroidInAppPurchaseManager.ActionProductConsumed += OnProductConsumed;
 		AndroidInAppPurchaseManager.ActionBillingSetupFinished += OnBillingConnected;

@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Animator: no animation runs; Play/CrossFade set the current state, triggers and bools are only kept.
+// Stand-in for UnityEngine.Animator: no animation runs; Play/CrossFade set the current state, a trigger plays a
+// state of its name for one second and then the animator is back in its state; bools are only kept.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -14,7 +15,8 @@ namespace UnityEngine {
 
 	public class Animator : Behaviour {
 		static Dictionary<int, string> names = new Dictionary<int, string>();
-		AnimatorStateInfo state;
+		AnimatorStateInfo state, triggered;
+		float triggeredUntil = -1;
 		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public float speed = 1f;
 		public string LastTrigger;
@@ -30,12 +32,17 @@ namespace UnityEngine {
 		public void Play(string stateName) { Play(StringToHash(stateName)); }
 		public void Play(int stateNameHash) {
 			string name;
+			triggeredUntil = -1;
 			state.fullPathHash = stateNameHash;
 			state.shortNameHash = names.TryGetValue(stateNameHash, out name) ? StringToHash(name.Substring(name.LastIndexOf('.') + 1)) : stateNameHash;
 		}
 		public void CrossFade(int stateNameHash, float transitionDuration, int layer) { Play(stateNameHash); }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return state; }
-		public void SetTrigger(string name) { LastTrigger = name; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return Time.time < triggeredUntil ? triggered : state; }
+		public void SetTrigger(string name) {
+			LastTrigger = name;
+			triggered.fullPathHash = triggered.shortNameHash = StringToHash(name);
+			triggeredUntil = Time.time + 1f;
+		}
 		public void SetBool(string name, bool value) { bools[name] = value; }
 		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
 	}

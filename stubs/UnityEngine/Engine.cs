@@ -29,6 +29,7 @@ namespace UnityEngine {
 
 		// Destroys every object, scene and asset alike, and starts the clock again; for a new game in the same process.
 		public static void Reset() {
+			foreach (GameObject root in roots) markDestroyed(root);
 			roots.Clear(); behaviours.Clear(); coroutines.Clear(); toDestroy.Clear();
 			pendingLoad = null; QuitRequested = false; ActiveScene = null; frame = 0;
 			Errors.Clear();
@@ -472,7 +473,14 @@ namespace UnityEngine {
 				string f = existing(file, ".xml", ".txt");
 				if (f != null) asset = new TextAsset(File.ReadAllText(f));
 			} else if (typeof(T) == typeof(GameObject)) {
-				if (File.Exists(file + ".prefab")) asset = Engine.MakeAsset(new GameObject(name));
+				if (File.Exists(file + ".prefab")) {
+					// A model prefab: one child holding the skinned mesh, as FashionManager stitches it.
+					GameObject model = new GameObject(name);
+					GameObject mesh = new GameObject(name + "_mesh");
+					mesh.AddComponent<SkinnedMeshRenderer>();
+					mesh.transform.SetParent(model.transform, false);
+					asset = Engine.MakeAsset(model);
+				}
 			} else if (typeof(Texture).IsAssignableFrom(typeof(T)) || typeof(T) == typeof(Sprite)) {
 				string f = existing(file, ".jpg", ".png", ".jpeg");
 				if (f != null) {
