@@ -62,7 +62,8 @@ public static class Host {
 		default:
 			return "unknown command: " + words[0];
 		}
-		Engine.Frames(FramesPerCommand);
+		// A refused command changes nothing, not even the time.
+		if (result.Length == 0) Engine.Frames(FramesPerCommand);
 		return result;
 	}
 
