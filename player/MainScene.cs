@@ -224,7 +224,7 @@ public static class MainScene {
 	}
 
 	// A screen with a home row of category buttons and one shop list per category.
-	static CategorySelect categories(GameObject screen, string[] names, System.Func<GameObject, string, Component> makeList) {
+	static void categories(GameObject screen, string[] names, System.Action<GameObject, string> makeList) {
 		CategorySelect select = screen.AddComponent<CategorySelect>();
 		select.HomeCategory = global::Build.Go("Home", screen);
 		select.Categories = new GameObject[names.Length];
@@ -236,7 +236,6 @@ public static class MainScene {
 			select.Categories[i] = list;
 		}
 		button(select.HomeCategory, "Back", switcher.GoBack);
-		return select;
 	}
 
 	static GameObject wearScreen() {
@@ -257,7 +256,6 @@ public static class MainScene {
 			items.SceneSwitcher = switcher;
 			items.dialog = dialog;
 			items.FirebaseManager = firebase;
-			return items;
 		});
 		return wear;
 	}
@@ -354,14 +352,20 @@ public static class MainScene {
 		return assets;
 	}
 
-	static void fillShop(ConsumableShop shop, string path, GameObject prefab, GameObject screen) {
-		shop.Configuration = global::Build.Data(path);
-		shop.ButtonPrefab = prefab;
-		shop.BackButtonIcon = global::Build.Sprite("back");
-		shop.BackButtonColor = Color.yellow;
-		shop.CategorySelect = screen.GetComponent<CategorySelect>();
-		shop.SceneSwitcher = switcher;
-		shop.dialog = dialog;
+	// One shop list per category, each filled in from its data file.
+	static void shops<T>(GameObject screen, string[] names, string folder, System.Action<T> setup) where T : ConsumableShop {
+		GameObject prefab = global::Build.ShopButtonPrefab("Item");
+		categories(screen, names, (list, name) => {
+			T shop = list.AddComponent<T>();
+			setup(shop);
+			shop.Configuration = global::Build.Data(folder + "/" + name);
+			shop.ButtonPrefab = prefab;
+			shop.BackButtonIcon = global::Build.Sprite("back");
+			shop.BackButtonColor = Color.yellow;
+			shop.CategorySelect = screen.GetComponent<CategorySelect>();
+			shop.SceneSwitcher = switcher;
+			shop.dialog = dialog;
+		});
 	}
 
 	static GameObject doctorScreen() {
@@ -375,13 +379,7 @@ public static class MainScene {
 		curtain.AddComponent<AudioSource>();
 		scene.Curtain = curtain;
 		button(doctor, "TouchArea", touch.OnDoctorClick, "Boo");
-		GameObject prefab = global::Build.ShopButtonPrefab("Item");
-		CategorySelect select = categories(doctor, medicineLists, (list, name) => {
-			DoctorConsumableShop shop = list.AddComponent<DoctorConsumableShop>();
-			shop.doctorScene = scene;
-			return shop;
-		});
-		foreach (GameObject list in select.Categories) fillShop(list.GetComponent<ConsumableShop>(), "Medicine/" + list.name, prefab, doctor);
+		shops<DoctorConsumableShop>(doctor, medicineLists, "Medicine", shop => shop.doctorScene = scene);
 		return doctor;
 	}
 
@@ -395,13 +393,7 @@ public static class MainScene {
 		FoodDrag drag = dragged.AddComponent<FoodDrag>();
 		drag.Target = mouth.transform;
 		drag.Animator = booAnimator;
-		GameObject prefab = global::Build.ShopButtonPrefab("Item");
-		CategorySelect select = categories(food, foodLists, (list, name) => {
-			FoodConsumableShop shop = list.AddComponent<FoodConsumableShop>();
-			shop.FoodDrag = drag;
-			return shop;
-		});
-		foreach (GameObject list in select.Categories) fillShop(list.GetComponent<ConsumableShop>(), "Food/" + list.name, prefab, food);
+		shops<FoodConsumableShop>(food, foodLists, "Food", shop => shop.FoodDrag = drag);
 		return food;
 	}
 

@@ -56,6 +56,8 @@ public class AccountTests {
 		Game.Run("click Canvas/Main/TopMenu/Items/More", "click Canvas/More/Login");
 		Assert.Contains("Canvas/Login/Message: Email is already registered, try different", account("CreateAccount", "Boo@example.com", "other"));
 		Assert.Contains("Canvas/Login/Message: Wrong email or password", account("Login", "boo@example.com", "wrong"));
+		SimpleFirebaseUnity.Firebase.OfflineForTest = true;
+		Assert.Contains("Canvas/Login/Message: Connection error", account("Login", "boo@example.com", "secret"));
 		Game.Run("click Canvas/Login/Back");
 		Assert.StartsWith("[Main]", Game.Show());
 	}

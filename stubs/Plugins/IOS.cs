@@ -43,7 +43,6 @@ public class ISN_LocalNotificationsController {
 	public static ISN_LocalNotificationsController Instance { get { if (instance == null) instance = new ISN_LocalNotificationsController(); return instance; } }
 
 	public List<ISN_LocalNotification> Scheduled = new List<ISN_LocalNotification>();
-	public List<ISN_LocalNotification> Cancelled = new List<ISN_LocalNotification>();
 
 	public void ScheduleNotification(ISN_LocalNotification notification) {
 		Console.Error.WriteLine("Local notification at " + notification.Date + ": " + notification.Message);
@@ -52,7 +51,6 @@ public class ISN_LocalNotificationsController {
 
 	public void CancelAllLocalNotifications() {
 		Console.Error.WriteLine("Local notifications: cancel all (" + Scheduled.Count + ")");
-		Cancelled.AddRange(Scheduled);
 		Scheduled.Clear();
 	}
 }

@@ -24,13 +24,10 @@ namespace SA.Common.Models {
 	public class Error {
 		public int Code;
 		public string Message;
-		public Error(int code, string message) { Code = code; Message = message; }
 	}
 
 	public class Result {
 		public Error Error;
-		public Result() { }
-		public Result(Error error) { Error = error; }
 		public bool IsSucceeded { get { return Error == null; } }
 	}
 }

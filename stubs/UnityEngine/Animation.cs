@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Animator: no animation runs; Play/CrossFade set the current state, a trigger plays a
-// state of its name for one second and then the animator is back in its state; bools are only kept.
+// state of its name for one second and then the animator is back in its state; bools change nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -17,7 +17,6 @@ namespace UnityEngine {
 		static Dictionary<int, string> names = new Dictionary<int, string>();
 		AnimatorStateInfo state, triggered;
 		float triggeredUntil = -1;
-		Dictionary<string, bool> bools = new Dictionary<string, bool>();
 		public float speed = 1f;
 		public string LastTrigger;
 
@@ -43,7 +42,7 @@ namespace UnityEngine {
 			triggered.fullPathHash = triggered.shortNameHash = StringToHash(name);
 			triggeredUntil = Time.time + 1f;
 		}
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+		// No state depends on a bool here, so setting one changes nothing.
+		public void SetBool(string name, bool value) {}
 	}
 }

@@ -57,12 +57,12 @@ namespace UnityEngine.UI {
 	}
 
 	public struct ColorBlock {
-		public Color normalColor, highlightedColor, pressedColor, disabledColor;
+		public Color pressedColor;
 	}
 
 	public class Selectable : MonoBehaviour {
 		public bool interactable = true;
-		public ColorBlock colors = new ColorBlock { normalColor = Color.white, highlightedColor = new Color(0.96f, 0.96f, 0.96f, 1f), pressedColor = new Color(0.78f, 0.78f, 0.78f, 1f), disabledColor = new Color(0.78f, 0.78f, 0.78f, 0.5f) };
+		public ColorBlock colors = new ColorBlock { pressedColor = new Color(0.78f, 0.78f, 0.78f, 1f) };
 	}
 
 	public class Button : Selectable, IPointerClickHandler {
