@@ -429,9 +429,9 @@ public static class MainScene {
 		quiz.FullAnswerText = global::Build.Label(quizPanel, "FullAnswer");
 		quiz.Answer = new Text[4];
 		for (int i = 0; i < quiz.Answer.Length; i++) {
-			Button answer = button(quizPanel, "Answer" + i, null, "");
-			Text text = answer.GetComponentInChildren<Text>(true);
-			answer.onClick.AddListener(() => quiz.OnAnswerClick(text));
+			// The answer's Text is the tappable slot, so hiding it hides the tap.
+			Text text = global::Build.Label(quizPanel, "Answer" + i);
+			text.gameObject.AddComponent<Button>().onClick.AddListener(() => quiz.OnAnswerClick(text));
 			quiz.Answer[i] = text;
 		}
 		quiz.OkButton = button(quizPanel, "OK", scene.NextQuestion, "Next").gameObject;

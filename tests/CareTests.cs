@@ -140,6 +140,9 @@ public class CareTests {
 		for (int k = 0; k < 5; k++) {
 			Answer[] answers = ((Question)scene.GameQuestionList[k]).answers;
 			int right = Array.FindIndex(answers, a => a.right);
+			// A slot beyond the answers is hidden and takes no tap; the quiz goes on.
+			if (answers.Length < 4)
+				Assert.Equal("Canvas/Play/Quiz/Answer3 is not active", Game.Run("click Canvas/Play/Quiz/Answer3"));
 			// Four right, the last wrong; a second tap on a question changes nothing.
 			Game.Run("click Canvas/Play/Quiz/Answer" + (k < 4 ? right : (right + 1) % answers.Length),
 				"click Canvas/Play/Quiz/Answer" + right, "click Canvas/Play/Quiz/OK");
