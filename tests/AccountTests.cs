@@ -39,11 +39,11 @@ public class AccountTests {
 		Game.Run("click Canvas/Dialog/Content/Button1", "click Canvas/Main/TopMenu/Items/Wear", "click Canvas/Wear/Home/head", "wait 1",
 			"click Canvas/Wear/head/Item(Clone)#1", "click Canvas/Dialog/Content/Button2");
 		Assert.True(ShopState.instance.WearItems.ContainsKey("Baseball Cap"));
-		// As on a new phone: no local clothes and no user.
-		ShopState.instance.WearItems.Clear();
-		ShopState.instance.User = null;
-		Game.Run("click Canvas/Wear/head/Home(Clone)", "wait 1", "click Canvas/Wear/Home/Back", "click Canvas/Main/TopMenu/Items/More", "click Canvas/More/Login");
-		Assert.StartsWith("[LoginScene]", Game.Show());
+		Game.Run("quit");
+		// Another phone: its own data folder, the same server.
+		Game.Start(sameServer: true);
+		Assert.Empty(ShopState.instance.WearItems);
+		openLogin();
 		Assert.StartsWith("[Main]", account("Login", "boo@example.com", "secret"));
 		Assert.Equal("head", ShopState.instance.WearItems["Baseball Cap"]);
 	}

@@ -6,14 +6,19 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Starts the game the way the player does, for one test: its own data folder, the game's static
+// Starts the game the way the player does, for one test: its own data and server folders, the game's static
 // state cleared, the clock at noon today and fixed random draws.
 public static class Game {
 	public static string DataDir;
 
-	public static void Start(bool tutorialSeen = true, Action before = null) {
+	// sameServer: another phone on the server of the test's earlier start.
+	public static void Start(bool tutorialSeen = true, Action before = null, bool sameServer = false) {
 		DataDir = Path.Combine(Path.GetTempPath(), "boo-test-" + Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("BOO_DATA", DataDir);
+		if (!sameServer) {
+			Environment.SetEnvironmentVariable("BOO_SERVER", DataDir + "-server");
+			SimpleFirebaseUnity.Firebase.ResetForTest();
+		}
 		Engine.Reset();
 		clear(typeof(SerializableSingleton<GameState>));
 		clear(typeof(SerializableSingleton<ShopState>));
@@ -23,7 +28,6 @@ public static class Game {
 		UiUtils._loadLevelWithLoadingSceneName = null;
 		UiUtils._fader = null;
 		AndroidInAppPurchaseManager.ResetForTest();
-		SimpleFirebaseUnity.Firebase.ResetForTest();
 		GooglePlayConnection.RefuseForTest = false;
 		UnbiasedTime.Offset = DateTime.Today.AddHours(12).ToUniversalTime() - DateTime.UtcNow;
 		UnityEngine.Random.InitState(7);

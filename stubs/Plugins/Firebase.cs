@@ -1,7 +1,10 @@
-// Stand-in for the SimpleFirebaseUnity plugin: a small in-process realtime database (a tree of nodes per host), no network.
+// Stand-in for the SimpleFirebaseUnity plugin: a small realtime database with no network. Its tree lives on disk in the
+// folder that BOO_SERVER names (else boo-server under the system's temp folder), one server for every BOO_DATA: a folder
+// per host and key, a file per value.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 
 namespace SimpleFirebaseUnity {
 	public class DataSnapshot {
@@ -15,17 +18,6 @@ namespace SimpleFirebaseUnity {
 	}
 
 	public class Firebase {
-		class Node {
-			public string Value;
-			public Dictionary<string, Node> Children = new Dictionary<string, Node>();
-			public bool Empty { get {
-				if (Value != null) return false;
-				foreach (var c in Children.Values) if (!c.Empty) return false;
-				return true;
-			} }
-		}
-
-		static Dictionary<string, Node> roots = new Dictionary<string, Node>();
 		// Test hook only: while set, GetValue fails and SetValue is lost, as without a connection.
 		public static bool OfflineForTest;
 
@@ -37,13 +29,24 @@ namespace SimpleFirebaseUnity {
 
 		Firebase(string host, string[] path) { this.host = host; this.path = path; }
 
-		// Test hook only: empties every host's tree and goes back online.
-		public static void ResetForTest() { roots.Clear(); OfflineForTest = false; }
+		static string Folder {
+			get { return Environment.GetEnvironmentVariable("BOO_SERVER") ?? Path.Combine(Path.GetTempPath(), "boo-server"); }
+		}
 
-		Node Root() {
-			Node root;
-			if (!roots.TryGetValue(host, out root)) roots[host] = root = new Node();
-			return root;
+		// Test hook only: empties the server and goes back online.
+		public static void ResetForTest() {
+			if (Directory.Exists(Folder)) Directory.Delete(Folder, true);
+			OfflineForTest = false;
+		}
+
+		// This node's file or folder; for writing, a value on the way down gives way to a folder.
+		string Place(bool writing) {
+			string place = Path.Combine(Folder, Uri.EscapeDataString(host));
+			foreach (string key in path) {
+				if (writing && File.Exists(place)) File.Delete(place);
+				place = Path.Combine(place, Uri.EscapeDataString(key));
+			}
+			return place;
 		}
 
 		public static Firebase CreateNew(string host, string credential = "") {
@@ -58,28 +61,18 @@ namespace SimpleFirebaseUnity {
 
 		public void SetValue(object value) {
 			if (OfflineForTest) return;
-			Node node = Root();
-			foreach (string key in path) {
-				node.Value = null;
-				Node child;
-				if (!node.Children.TryGetValue(key, out child)) node.Children[key] = child = new Node();
-				node = child;
-			}
-			Store(node, value);
+			Store(Place(true), value);
 		}
 
-		static void Store(Node node, object value) {
-			node.Value = null;
-			node.Children.Clear();
+		static void Store(string place, object value) {
+			if (File.Exists(place)) File.Delete(place);
+			if (Directory.Exists(place)) Directory.Delete(place, true);
 			var dict = value as IDictionary;
 			if (dict != null) {
-				foreach (DictionaryEntry e in dict) {
-					var child = new Node();
-					Store(child, e.Value);
-					if (!child.Empty) node.Children[e.Key.ToString()] = child;
-				}
+				foreach (DictionaryEntry e in dict) Store(Path.Combine(place, Uri.EscapeDataString(e.Key.ToString())), e.Value);
 			} else if (value != null) {
-				node.Value = value.ToString();
+				Directory.CreateDirectory(Path.GetDirectoryName(place));
+				File.WriteAllText(place, value.ToString());
 			}
 		}
 
@@ -88,23 +81,25 @@ namespace SimpleFirebaseUnity {
 				if (OnGetFailed != null) OnGetFailed(this, new FirebaseError("offline"));
 				return;
 			}
-			Node node = Root();
-			foreach (string key in path) {
-				if (node == null) break;
-				node.Children.TryGetValue(key, out node);
-			}
+			string place = Place(false);
 			var snap = new DataSnapshot();
-			if (node != null && !node.Empty) {
-				snap.RawValue = Read(node);
-				if (node.Value == null) snap.Keys = new List<string>(((Dictionary<string, object>) snap.RawValue).Keys);
+			if (!Empty(place)) {
+				snap.RawValue = Read(place);
+				if (!File.Exists(place)) snap.Keys = new List<string>(((Dictionary<string, object>) snap.RawValue).Keys);
 			}
 			if (OnGetSuccess != null) OnGetSuccess(this, snap);
 		}
 
-		static object Read(Node node) {
-			if (node.Value != null) return node.Value;
+		// Neither a value nor a folder that holds one.
+		static bool Empty(string place) {
+			return !File.Exists(place) && !(Directory.Exists(place) && Directory.GetFiles(place, "*", SearchOption.AllDirectories).Length > 0);
+		}
+
+		static object Read(string place) {
+			if (File.Exists(place)) return File.ReadAllText(place);
 			var dict = new Dictionary<string, object>();
-			foreach (var e in node.Children) if (!e.Value.Empty) dict[e.Key] = Read(e.Value);
+			foreach (string child in Directory.GetFileSystemEntries(place))
+				if (!Empty(child)) dict[Uri.UnescapeDataString(Path.GetFileName(child))] = Read(child);
 			return dict;
 		}
 	}
