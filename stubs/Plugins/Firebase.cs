@@ -39,13 +39,10 @@ namespace SimpleFirebaseUnity {
 			OfflineForTest = false;
 		}
 
-		// This node's file or folder; for writing, a value on the way down gives way to a folder.
-		string Place(bool writing) {
+		// This node's file or folder.
+		string Place() {
 			string place = Path.Combine(Folder, Uri.EscapeDataString(host));
-			foreach (string key in path) {
-				if (writing && File.Exists(place)) File.Delete(place);
-				place = Path.Combine(place, Uri.EscapeDataString(key));
-			}
+			foreach (string key in path) place = Path.Combine(place, Uri.EscapeDataString(key));
 			return place;
 		}
 
@@ -61,7 +58,7 @@ namespace SimpleFirebaseUnity {
 
 		public void SetValue(object value) {
 			if (OfflineForTest) return;
-			Store(Place(true), value);
+			Store(Place(), value);
 		}
 
 		static void Store(string place, object value) {
@@ -81,7 +78,7 @@ namespace SimpleFirebaseUnity {
 				if (OnGetFailed != null) OnGetFailed(this, new FirebaseError("offline"));
 				return;
 			}
-			string place = Place(false);
+			string place = Place();
 			var snap = new DataSnapshot();
 			if (!Empty(place)) {
 				snap.RawValue = Read(place);
