@@ -30,5 +30,9 @@ public class Blur : MonoBehaviour {
     void OnEnable() {
         renderBlurBackground();
     }
+
+    void OnDestroy() {
+        Destroy(textureTarget);
+    }
 	
 }

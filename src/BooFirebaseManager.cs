@@ -113,7 +113,7 @@ public class BooFirebaseManager : MonoBehaviour {
             .Replace(".", "<!")
             .Replace("/", ">!")
             .Replace("$", "<<!")
-            .Replace("#", "<<!")
+            .Replace("#", ">>!")
             .Replace("[", "><!")
             .Replace("]", "<>!")
             .ToLower());

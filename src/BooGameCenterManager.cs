@@ -46,6 +46,10 @@ public class BooGameCenterManager : MonoBehaviour {
         maxScore = getScore();
     }
 
+    void OnDestroy() {
+        GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+    }
+
     void ActionConnectionResultReceived(GooglePlayConnectionResult result) {
 		if(result.IsSuccess){
             SA.Common.Pattern.Singleton<GooglePlayManager>.Instance.LoadAchievements();

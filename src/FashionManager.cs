@@ -68,7 +68,7 @@ public class FashionManager : MonoBehaviour
 		// A new preview over a running one first restores the saved outfit, so the backup always
 		// holds the real outfit.
 		if (previewBackedItems != null) {
-			GameState.instance.CurrentWear = previewBackedItems;
+			GameState.instance.CurrentWear = (SerializableDictionary<string, WearItem>)previewBackedItems.Clone ();
 			suitUp ();
 		} else {
 			previewBackedItems = (SerializableDictionary<string, WearItem>)GameState.instance.CurrentWear.Clone ();
@@ -85,8 +85,9 @@ public class FashionManager : MonoBehaviour
 
 		ReplaceMesh (wearItem);
 		GameState.instance.CurrentWear [wearItem.tag] = wearItem;
-		// Wearing ends any timer; the saved backup is not cleared here.
+		// Wearing ends any preview and drops its saved outfit, so the next preview saves this one.
 		previewTimer = -1.0f;
+		previewBackedItems = null;
 	}
 
 	public void UnWear(WearItem wearItem) {

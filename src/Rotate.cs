@@ -2,6 +2,8 @@ using UnityEngine;
 
 public class Rotate : MonoBehaviour {
 
+	public float rotationSpeed = 180f;
+
 	// Use this for initialization
 	void Start () {
 		
@@ -9,14 +11,13 @@ public class Rotate : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Rotates at the axis value in degrees per second, so full input turns only 1 degree per
-		// second.
+		// Full input turns rotationSpeed degrees per second.
 		float horizontal = Input.GetAxis("Horizontal");
 
 		if (horizontal != 0)
 		{
 			Vector3 rotate = transform.localEulerAngles;
-			rotate.y += horizontal * Time.deltaTime;
+			rotate.y += horizontal * rotationSpeed * Time.deltaTime;
 
 			transform.localEulerAngles = rotate;
 		}

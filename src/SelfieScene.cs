@@ -152,8 +152,8 @@ public class SelfieScene : MonoBehaviour {
 		WebCamDevice[] cameraDevices = WebCamTexture.devices;
 
 		if (cameraDevices != null && cameraDevices.Length > 0) {
-			// Devices are cycled in order, wrapping to 0; the old texture is stopped before the
-			// new one replaces it.
+			// Devices are cycled in order, wrapping to 0; the old texture is stopped and destroyed
+			// when the new one replaces it.
 			DeviceIndex++;
 			if (DeviceIndex >= cameraDevices.Length) {
 				DeviceIndex = 0;
@@ -161,6 +161,9 @@ public class SelfieScene : MonoBehaviour {
 			frontFaceCamera = cameraDevices[DeviceIndex].isFrontFacing;
 			string cameraDeviceName = cameraDevices[DeviceIndex].name;
 
+			if (webCamTexture != null) {
+				Destroy(webCamTexture);
+			}
 			webCamTexture = new WebCamTexture(cameraDeviceName);
 		}
 			

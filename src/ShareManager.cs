@@ -21,6 +21,11 @@ public class ShareManager : MonoBehaviour
 	{
 	    IOSSocialManager.OnFacebookPostResult += OnFacebookPostResult;
 	}
+
+    void OnDestroy()
+    {
+        IOSSocialManager.OnFacebookPostResult -= OnFacebookPostResult;
+    }
 	
 	// Update is called once per frame
 	void Update () {

@@ -92,9 +92,8 @@ public class Simulation : MonoBehaviour {
 			
 			simulateUpdateTime = Time.unscaledTime + 2;
 			
-			// Adds only the last frame's delta, not the two seconds between ticks; the value is in
-			// days.
-			double simTime = Time.unscaledDeltaTime; 
+			// Adds the two seconds between ticks; the value is in days.
+			double simTime = 2;
 			simTime /= 60*60*24;
 			SerializableSingleton<GameState>.instance.ActiveTime += simTime;
 		}
@@ -171,7 +170,7 @@ public class Simulation : MonoBehaviour {
 			gameState.Dead = true;
         }
 		
-        gameState.LastSimulationStepDate = gameState.LastSimulationStepDate.AddSeconds(dt);
+        gameState.LastSimulationStepDate = gameState.LastSimulationStepDate.AddTicks((long)Math.Round(dt * TimeSpan.TicksPerSecond));
 	}
 
 	/// <summary>

@@ -9,6 +9,7 @@ public class UiCoins : MonoBehaviour
 	/// Static, so a single Shake call animates every counter at once.
 	/// </summary>
 	private static float ShakeAnim = 0f;
+	private static int ShakeFrame;
 
 	private RectTransform ParentRectTransform;
 
@@ -33,8 +34,10 @@ public class UiCoins : MonoBehaviour
 
     void LateUpdate( )
     {
-        if (ShakeAnim > 0)
+        // Only the first counter in a frame counts the shared timer down.
+        if (ShakeAnim > 0 && ShakeFrame != Time.frameCount)
         {
+            ShakeFrame = Time.frameCount;
             // Unscaled time keeps the shake running when the game is paused; it runs for one
             // second, from 1 down to 0.
             ShakeAnim -= Time.unscaledDeltaTime;

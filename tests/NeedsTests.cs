@@ -36,6 +36,10 @@ public class NeedsTests {
 		Assert.Equal("3.2", Game.Text("Canvas/Main/Score"));
 		Game.Run("click Canvas/Main/Days");
 		Assert.Equal("1", Game.Text("Canvas/Days/Count"));
+		// Each two-second tick adds its two seconds of active time.
+		double active = State.ActiveTime;
+		Game.Run("wait 4");
+		Assert.InRange((State.ActiveTime - active) * 24 * 3600, 2, 6);
 	}
 
 	[Fact]

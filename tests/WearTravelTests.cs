@@ -70,6 +70,11 @@ public class WearTravelTests {
 		Assert.True(Shop.WearItems.ContainsKey("Baseball Cap"));
 		Assert.False(Game.Active("Canvas/Dialog"));
 
+		// A hat bought while previewed stays on after the next preview.
+		Game.Run("click " + Head + "2", "click " + Dlg + "Button3", "click " + Head + "2", "click " + Dlg + "Button2",
+			"click " + Head + "3", "click " + Dlg + "Button3", "wait 4");
+		Assert.Equal("Sun Hat", Worn("head"));
+
 		// Seen once: the next build of the list shows no new mark.
 		Game.Run("click Canvas/Wear/head/Home(Clone)", "click Canvas/Wear/Home/head", "wait 1");
 		Assert.DoesNotContain("NotSeen", Game.Show());
@@ -180,6 +185,14 @@ public class WearTravelTests {
 		Assert.Null(Worn("body"));
 		Assert.Equal("body_mesh", GameObject.FindGameObjectWithTag("body").name);
 		Assert.Equal(1, Meshes("neck"));
+
+		// A preview over a running one that takes off the glasses ends on the outfit worn.
+		fashion.Wear(Wear("face", "Round Glasses"));
+		fashion.Preview(Wear("head", "Baseball Cap"));
+		fashion.Preview(Wear("head", "Space Helmet"));
+		Game.Run("wait 4");
+		Assert.Equal("Round Glasses", Worn("face"));
+		Assert.Equal("Party Hat", Worn("head"));
 	}
 
 	// Warmth: too warm and too cold warn; fine goes straight with the full reward; going anyway

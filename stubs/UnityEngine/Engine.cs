@@ -154,6 +154,7 @@ namespace UnityEngine {
 					StopCoroutines(b);
 					if (b.live) { b.live = false; Send(b, "OnDisable"); }
 					behaviours.Remove(b);
+					if (b.awoken) Send(b, "OnDestroy");
 				}
 				c.gameObject.components.Remove(c);
 				c.destroyed = true;
@@ -166,7 +167,7 @@ namespace UnityEngine {
 			go.destroyed = true;
 			foreach (Component c in go.components) {
 				c.destroyed = true;
-				if (c is MonoBehaviour) { StopCoroutines((MonoBehaviour)c); behaviours.Remove((MonoBehaviour)c); }
+				if (c is MonoBehaviour) { StopCoroutines((MonoBehaviour)c); behaviours.Remove((MonoBehaviour)c); if (((MonoBehaviour)c).awoken) Send((MonoBehaviour)c, "OnDestroy"); }
 			}
 			foreach (Transform child in go.transform.children) markDestroyed(child.gameObject);
 		}
@@ -392,8 +393,10 @@ namespace UnityEngine {
 		public static float timeSinceLevelLoad { get; internal set; }
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeScale = 1;
+		public static int frameCount { get; private set; }
 
 		internal static void Advance(float step) {
+			frameCount++;
 			unscaledDeltaTime = step;
 			unscaledTime += step;
 			realtimeSinceStartup += step;
@@ -404,6 +407,7 @@ namespace UnityEngine {
 
 		internal static void Reset() {
 			time = deltaTime = unscaledTime = unscaledDeltaTime = timeSinceLevelLoad = realtimeSinceStartup = 0;
+			frameCount = 0;
 			timeScale = 1;
 		}
 	}
