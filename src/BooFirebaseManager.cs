@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Security.Cryptography;
 using System.Text;
 using UnityEngine;
-using UnityEngine.Networking;
 using SimpleFirebaseUnity;
 
 public class BooFirebaseManager : MonoBehaviour {

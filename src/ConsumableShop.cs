@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
-using Mono.Xml;
 
 /// <summary>
 /// Base for shops built from a TextAsset item list; subclasses decide what owning, buying and using

@@ -1,4 +1,4 @@
-// Stand-in for the rest of UnityEngine the scripts name: ScriptableObject, Analytics, WWW.EscapeURL, UnityEngine.Networking.
+// Stand-in for the rest of UnityEngine the scripts name: ScriptableObject, Analytics, WWW.EscapeURL.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,11 +24,5 @@ namespace UnityEngine.Analytics {
 		public static void Transaction(string productId, decimal amount, string currency, string receiptPurchaseData, string signature) {
 			Console.Error.WriteLine("Analytics: transaction " + productId + " " + amount + " " + currency);
 		}
-	}
-}
-
-namespace UnityEngine.Networking {
-	// src/BooFirebaseManager.cs names this namespace in a using but calls nothing in it; a namespace needs a type to exist.
-	public static class NetworkingPlaceholder {
 	}
 }
