@@ -543,6 +543,6 @@ public class CardFace : MonoBehaviour {
 	public GameObject back;
 
 	void Update() {
-		GetComponent<Text>().text = piece.isDissmissed() ? "" : back.activeSelf ? "?" : front.sprite.name;
+		GetComponent<Text>().text = piece.isDismissed() ? "" : back.activeSelf ? "?" : front.sprite.name;
 	}
 }

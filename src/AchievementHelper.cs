@@ -149,7 +149,7 @@ public class AchievementHelper {
         }
     }
     
-    public static void FoodEeaten(ConsumableItem foodItem) {
+    public static void FoodEaten(ConsumableItem foodItem) {
         if (foodItem.name == "Milk") {
             BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_BOO_IS_NOT_A_CAT", 100);
         }

@@ -54,7 +54,7 @@ public class BooGameCenterManager : MonoBehaviour {
 		if(result.IsSuccess){
             SA.Common.Pattern.Singleton<GooglePlayManager>.Instance.LoadAchievements();
 		} else {
-            Debug.Log("Cnnection failed with code: " + result.code.ToString());
+            Debug.Log("Connection failed with code: " + result.code.ToString());
         }
 	}
 

@@ -163,7 +163,7 @@ public class FashionManager : MonoBehaviour
 		} else {
 			string boneName = tag2bone[wearItem.tag];
 			GameObject prefab = Resources.Load<GameObject> ("Fashion/" + wearItem.model);
-			AtttachPrefab (wearItem.tag, boneName, prefab, texture);
+			AttachPrefab (wearItem.tag, boneName, prefab, texture);
 		}
 	}
 
@@ -191,7 +191,7 @@ public class FashionManager : MonoBehaviour
 		}
 	}
 
-	private void AtttachPrefab(string TAG, string boneName, GameObject prefab, Texture texture) {
+	private void AttachPrefab(string TAG, string boneName, GameObject prefab, Texture texture) {
 		Transform bone = FindChildByName (boneName, RootBone);
 		if (bone != null) {
 			GameObject clonedPrefab = (GameObject) Instantiate (prefab);

@@ -67,7 +67,7 @@ public class FoodDrag : MonoBehaviour, UnityEngine.EventSystems.IBeginDragHandle
 
 			SerializableSingleton<ShopState>.instance.FoodItems.Remove(mItem.name);
 
-			AchievementHelper.FoodEeaten(mItem);
+			AchievementHelper.FoodEaten(mItem);
 
 			Reset();
 

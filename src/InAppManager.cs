@@ -35,7 +35,7 @@ public class InAppManager : MonoBehaviour {
 			
 			Debug.Log("OnBillingConnected");
 			
-			AndroidInAppPurchaseManager.ActionRetrieveProducsFinished += OnRetrieveProductsFinised;
+			AndroidInAppPurchaseManager.ActionRetrieveProducsFinished += OnRetrieveProductsFinished;
 			AndroidInAppPurchaseManager.Client.RetrieveProducDetails (); 
 						
 		} else {
@@ -44,9 +44,9 @@ public class InAppManager : MonoBehaviour {
 		
 	}
 	
-	public static void OnRetrieveProductsFinised(BillingResult result) 
+	public static void OnRetrieveProductsFinished(BillingResult result) 
 	{
-		AndroidInAppPurchaseManager.ActionRetrieveProducsFinished -= OnRetrieveProductsFinised;
+		AndroidInAppPurchaseManager.ActionRetrieveProducsFinished -= OnRetrieveProductsFinished;
 		
 		if (result.IsSuccess) {		
 			
@@ -138,7 +138,7 @@ public class InAppManager : MonoBehaviour {
 		
 		if (result.IsSucceeded)
 		{
-			Debug.Log("OnStoreKitInitComplete, Avaliable products count: " + IOSInAppPurchaseManager.Instance.Products.Count);
+			Debug.Log("OnStoreKitInitComplete, Available products count: " + IOSInAppPurchaseManager.Instance.Products.Count);
 		} else {
 			Debug.Log("StoreKit Init Failed.  Error code: " + result.Error.Code + "\n" + "Error description:" + result.Error.Message);
 		}

@@ -23,7 +23,7 @@ public class InAppScene : MonoBehaviour {
 
 	// Asks billing for the inventory again; InAppManager's check grants Unlock All when it was bought.
 	public void Restore() {
-		AndroidInAppPurchaseManager.ActionRetrieveProducsFinished += InAppManager.OnRetrieveProductsFinised;
+		AndroidInAppPurchaseManager.ActionRetrieveProducsFinished += InAppManager.OnRetrieveProductsFinished;
 		AndroidInAppPurchaseManager.Client.RetrieveProducDetails();
 	}
 }

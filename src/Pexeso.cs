@@ -46,7 +46,7 @@ public class Pexeso : MonoBehaviour {
 	public void OnPieceClick(PexesoPiece piece) {
 		int i = System.Array.IndexOf(Pieces, piece);
 		// Ignored while a mismatch is on show, and for cards already up or gone.
-		if (i < 0 || wait != null || faceUp[i] || piece.isDissmissed())
+		if (i < 0 || wait != null || faceUp[i] || piece.isDismissed())
 			return;
 
 		piece.Show();
@@ -59,10 +59,10 @@ public class Pexeso : MonoBehaviour {
 		int a = first;
 		first = -1;
 		if (faces[a] == faces[i]) {
-			Pieces[a].Dissmiss();
-			Pieces[i].Dissmiss();
+			Pieces[a].Dismiss();
+			Pieces[i].Dismiss();
 			foreach (PexesoPiece p in Pieces)
-				if (!p.isDissmissed())
+				if (!p.isDismissed())
 					return;
 			PlayScene.HidePexeso();
 		} else {

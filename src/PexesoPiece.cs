@@ -10,7 +10,7 @@ public class PexesoPiece : MonoBehaviour {
 	private GameObject Front;
 	private GameObject Back;
 	
-	private bool mDissmissed = false;
+	private bool mDismissed = false;
 	private float mShowAnim = 0f;
 	private float mDismissAnim = 0f;
 	private bool mShowed = false;
@@ -50,7 +50,7 @@ public class PexesoPiece : MonoBehaviour {
 		Back.SetActive(mShowAnim < 0.5f);
 		
 		// Dismiss only ever fades out; only Reset brings a dismissed card back.
-		if (mDissmissed)
+		if (mDismissed)
 			mDismissAnim += Time.unscaledDeltaTime * (1.0f / 0.5f);
 		
 		mDismissAnim = Mathf.Clamp01 (mDismissAnim);
@@ -75,18 +75,18 @@ public class PexesoPiece : MonoBehaviour {
 		mRenderer1.SetAlpha(1f);
 		mRenderer2.SetAlpha(1f);
 		
-		mDissmissed = false;
+		mDismissed = false;
 		mShowed = false;
 		mShowAnim = 0f;
 		mDismissAnim = 0f;
 	}
 	
-	public void Dissmiss() {
-		mDissmissed = true;
+	public void Dismiss() {
+		mDismissed = true;
 	}
 	
-	public bool isDissmissed() {
-		return mDissmissed;
+	public bool isDismissed() {
+		return mDismissed;
 	}
 	
 	#endregion

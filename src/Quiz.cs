@@ -79,19 +79,19 @@ public class Quiz : MonoBehaviour {
         // matches the shuffled order.
         Shuffle<Answer>(question.answers);
         for (int i = 0; i < Answer.Length; i++) {
-            Text ansver = Answer[i];
+            Text answerText = Answer[i];
 
             if (i < question.answers.Length) {
-                ansver.gameObject.SetActive(true);
+                answerText.gameObject.SetActive(true);
 
-                ansver.color = Color.white;
+                answerText.color = Color.white;
 
                 // Labels run a), b), c)… by slot position.
                 char ch = (char) ('a' + i);
-                ansver.text = ch + ") " + question.answers[i].text;
+                answerText.text = ch + ") " + question.answers[i].text;
             } else {
                 // Slots beyond the answer count are hidden.
-                ansver.gameObject.SetActive(false);
+                answerText.gameObject.SetActive(false);
             }
         }
     }

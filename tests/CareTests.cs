@@ -175,8 +175,8 @@ public class CareTests {
 		Assert.True(Game.Active(p[1][0] + "/Front/Back"));
 		// A match: both dismissed.
 		Game.Run("click " + p[0][0], "click " + p[0][1]);
-		Assert.True(Game.Get<PexesoPiece>(p[0][0]).isDissmissed());
-		Assert.True(Game.Get<PexesoPiece>(p[0][1]).isDissmissed());
+		Assert.True(Game.Get<PexesoPiece>(p[0][0]).isDismissed());
+		Assert.True(Game.Get<PexesoPiece>(p[0][1]).isDismissed());
 		for (int i = 1; i < 6; i++) {
 			Assert.True(Game.Active("Canvas/Play/Pexeso"));
 			Game.Run("click " + p[i][0], "click " + p[i][1]);
