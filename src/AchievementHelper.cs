@@ -25,26 +25,26 @@ public class AchievementHelper {
             }
         
             if (count >= 3) {
-                BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_FASHION_FREAK", 100);
+                BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_FASHION_FREAK, 100);
             } else if (count >= 1) {
-                BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_FASHION_ROOKY", 100);
+                BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_FASHION_ROOKY, 100);
             }
         }
     
         if (tagCounter.ContainsKey("foots")) {
             if (tagCounter["foots"] >= 5) {
-                BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_SHOE_MANIAC", 100);
+                BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_SHOE_MANIAC, 100);
             }
         }
     
         if (SerializableSingleton<ShopState>.instance.WearItems.Count >= 20) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_FASHION_GURU", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_FASHION_GURU, 100);
         }
     }
     
     public static void LocationVisited(TravelItem travelItem) {
         if (travelItem.name == "Antarctica Ice") {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_EXPLORER", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_EXPLORER, 100);
         }
     
         Dictionary<string, int> tagCounter = new Dictionary<string, int>();
@@ -59,15 +59,15 @@ public class AchievementHelper {
             if (item.city) cityCounter++;
         }
         if (tagCounter.Keys.Count >= 5) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_GLOBETROTTER", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_GLOBETROTTER, 100);
         } else if (tagCounter.Keys.Count >= 3) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_BACKPACKER", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_BACKPACKER, 100);
         }
     
         if (cityCounter >= 5) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_CITY_FREAK", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_CITY_FREAK, 100);
         } else if (cityCounter >= 3) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_URBAN_EXPLORER", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_URBAN_EXPLORER, 100);
         }
     }
     
@@ -81,7 +81,7 @@ public class AchievementHelper {
             }
         }
         if (tagCounter.Keys.Count >= 5) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_GOURMET", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_GOURMET, 100);
         }
         
         DateTime now = UnbiasedTime.UtcNow;
@@ -102,18 +102,18 @@ public class AchievementHelper {
         }
         
         if (tagCounter.Count >= 3) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_FANCIFUL_FOOD", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_FANCIFUL_FOOD, 100);
         }
         
         if (tagCounter.ContainsKey("Fruit")) {
             if (tagCounter["Fruit"] >= 4) {
-                BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_HEALTHY_EATER", 100);
+                BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_HEALTHY_EATER, 100);
             }
         }
     
         if (tagCounter.ContainsKey("Sweets")) {
             if (tagCounter["Sweets"] >= 4) {
-                BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_SWEET_TONGUE", 100);
+                BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_SWEET_TONGUE, 100);
             }
         }
     }
@@ -126,46 +126,46 @@ public class AchievementHelper {
         
         SerializableSingleton<ShopState>.instance.PlayedWithBoo++;
         if (SerializableSingleton<ShopState>.instance.PlayedWithBoo == 5) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_BOO_LOVER", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_BOO_LOVER, 100);
         }
         if (SerializableSingleton<ShopState>.instance.PlayedWithBoo == 10) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_DOGS_DREAM", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_DOGS_DREAM, 100);
         }
         if (SerializableSingleton<ShopState>.instance.PlayedWithBoo == 20) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_BOO_LOVES_YOU", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_BOO_LOVES_YOU, 100);
         }
     }
     
     public static void SelfieMade() {
         SerializableSingleton<ShopState>.instance.SelfieCount++;
         if (SerializableSingleton<ShopState>.instance.SelfieCount == 3) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_CUTIE", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_CUTIE, 100);
         }
         if (SerializableSingleton<ShopState>.instance.SelfieCount == 6) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_HANDSOME", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_HANDSOME, 100);
         }
         if (SerializableSingleton<ShopState>.instance.SelfieCount == 10) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_STAR", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_STAR, 100);
         }
     }
     
     public static void FoodEaten(ConsumableItem foodItem) {
         if (foodItem.name == "Milk") {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_BOO_IS_NOT_A_CAT", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_BOO_IS_NOT_A_CAT, 100);
         }
         if (foodItem.name == "Sushi") {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_YUMMY", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_YUMMY, 100);
         }
     }
     
     public static void FacebookPost() {
         SerializableSingleton<ShopState>.instance.FacebookShare++;
         if (SerializableSingleton<ShopState>.instance.FacebookShare >= 7) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_SOCIAL_CELEBRITY", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_SOCIAL_CELEBRITY, 100);
         } else if (SerializableSingleton<ShopState>.instance.FacebookShare >= 4) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_SOCIAL_FREAK", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_SOCIAL_FREAK, 100);
         } else if (SerializableSingleton<ShopState>.instance.FacebookShare >= 1) {
-            BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_SOCIAL_DOGGIE", 100);
+            BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_SOCIAL_DOGGIE, 100);
         }
     }
     
@@ -187,11 +187,11 @@ public class AchievementHelper {
             }
         
             if (count >= 5) {
-                BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_DR_HOUSE", 100);
+                BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_DR_HOUSE, 100);
             } else if (count >= 3) {
-                BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_MEDIC", 100);
+                BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_MEDIC, 100);
             } else if (count >= 1) {
-                BooGameCenterManager.SubmitAchievement("YOUR_ACHIEVEMENT_ID_DOC_SISTER", 100);
+                BooGameCenterManager.SubmitAchievement(BooGameCenterManager.ACHIEVEMENT_DOC_SISTER, 100);
             }
         }
     }

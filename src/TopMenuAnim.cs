@@ -52,7 +52,7 @@ public class TopMenuAnim : MonoBehaviour
 		Value = Mathf.Clamp01(Value);
 		setAlpha(mClose, Mathfx.Sinerp(0, 1, Value));
 		// A quarter turn, pi/2, that each arc is spread across.
-		var full = 1.5707963705062866f + AngleCorrection * 2;
+		var full = Mathf.PI / 2 + AngleCorrection * 2;
         // Integer division: with 9 children the outer arc gets 6 and the inner gets 3, so the step
         // is pi/10 on the outer arc and pi/4 on the inner.
         var middle = mItemArray.Length * 2 / 3;
