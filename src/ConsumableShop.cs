@@ -128,15 +128,13 @@ public abstract class ConsumableShop : MonoBehaviour
 			int gameDaysOld = (int)GameState.instance.GameTime;
 			if (gameDaysOld >= item.unlockDay || ShopState.instance.UnlockAllItems) {
 				string text = "<b>" + ShopText (item) + "</b>" ;
-				int value = item.effect;
-
 				int size = 20;
 				if (Screen.dpi > 200.0f) {
 					// Text size grows 1.5x on dense screens, 20 becomes 30.
 					size = (int)(size * 1.5f);
 				}
 
-				text += "\n<size="+size+">("+item.price+" coins, +"+value+"%)</size>";
+				text += "\n<size="+size+">("+item.price+" coins, +"+item.effect+"%)</size>";
 
 				UnityAction onClick = () => {
 					// Coins are checked again at confirm time, since the balance may have changed

@@ -20,7 +20,7 @@ public class DoctorConsumableShop : ConsumableShop {
 		yield return new WaitForSeconds (1.5f);
 
 		// effect is a percentage; 40 becomes 0.4 health.
-		double add = ((double)item.effect) / 100.0;
+		double add = item.effect / 100.0;
 
 		// A medicine for another disease heals half, 0.4 becomes 0.2. With no disease it is full.
 		if (GameState.instance.Disease != null && !GameState.instance.Disease.Equals(item.disease)) {
@@ -49,13 +49,12 @@ public class DoctorConsumableShop : ConsumableShop {
 	}
 
 	public override void onPurchaseComplete(ConsumableItem item) {
-		string name ="buy";
 		var parameters = new Dictionary<string, object> {
 			{ "title", item.name },
 			{ "category", "doctor" },
 			{ "price", item.price }
 		};
 
-		UnityEngine.Analytics.Analytics.CustomEvent (name, parameters);
+		UnityEngine.Analytics.Analytics.CustomEvent ("buy", parameters);
 	}
 }

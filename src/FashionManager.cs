@@ -194,7 +194,7 @@ public class FashionManager : MonoBehaviour
 	private void AttachPrefab(string TAG, string boneName, GameObject prefab, Texture texture) {
 		Transform bone = FindChildByName (boneName, RootBone);
 		if (bone != null) {
-			GameObject clonedPrefab = (GameObject) Instantiate (prefab);
+			GameObject clonedPrefab = Instantiate (prefab);
 			clonedPrefab.transform.SetParent (bone, false);
 			clonedPrefab.tag = TAG;
 

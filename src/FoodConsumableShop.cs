@@ -27,13 +27,12 @@ public class FoodConsumableShop : ConsumableShop {
 		// Rebuilds the buttons so the price badge disappears.
 		Refresh ();
 
-		string name = "buy";
 		var parameters = new Dictionary<string, object> {
 			{ "title", item.name },
 			{ "category", "food" },
 			{ "price", item.price }
 		};
 
-		UnityEngine.Analytics.Analytics.CustomEvent (name, parameters);
+		UnityEngine.Analytics.Analytics.CustomEvent ("buy", parameters);
 	}
 }

@@ -54,7 +54,6 @@ public class GameState : SerializableSingleton<GameState> {
         Score = 0;
 
         RandomEvent = null;
-        return;
     }
 
 

@@ -126,7 +126,7 @@ public class InAppManager : MonoBehaviour {
 		}
 		SerializableSingleton<ShopState>.instance.Save();	
 		
-		UnityEngine.Analytics.Analytics.Transaction(purchase.SKU, (decimal)0, "Android");
+		UnityEngine.Analytics.Analytics.Transaction(purchase.SKU, 0, "Android");
 	}
 
 	#endregion

@@ -134,9 +134,8 @@ public class Simulation : MonoBehaviour {
         
 		// Death happens once the average of the needs falls below 0.1.
 		if (gameState.ParamAverage() >= 0.1) {
-			// 3600 seconds give one hour; the multiply by 1 leaves the value unchanged.
+			// 3600 seconds give one hour.
 			double hourCount = dt/(60*60);
-            hourCount *= 1;
 			
 			double dayCount = hourCount/24;
 			
@@ -331,8 +330,7 @@ public class Simulation : MonoBehaviour {
 	}
 	
 	public static bool IsNight(){
-        var utcNow = UnbiasedTime.UtcNow;
-        return IsNight(utcNow);
+        return IsNight(UnbiasedTime.UtcNow);
     }
 
     private static RandomEvent makeRandomEvent(){

@@ -245,13 +245,12 @@ public class TravelShopManager : MonoBehaviour
         Boo.transform.position = Positions[travelItem.position];
         Boo.transform.eulerAngles = Rotations[travelItem.position];
 
-        string eventName = "travel";
         var parameters = new Dictionary<string, object>
         {
             { "title", travelItem.name },
             { "wrong temperature", wrongTemperature }
         };
-        Analytics.CustomEvent(eventName, parameters);
+        Analytics.CustomEvent("travel", parameters);
     }
 
     /// <summary>

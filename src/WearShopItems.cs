@@ -208,13 +208,12 @@ public class WearShopItems : MonoBehaviour
             FindObjectOfType<FloatingTextManager>().Spawn(deltaFashion, SerializableSingleton<GameState>.instance.Fashion);
         }
 
-        string eventName = "wear";
         var parameters = new Dictionary<string, object>
         {
             { "title", wearItem.name },
             { "category", wearItem.tag }
         };
-        Analytics.CustomEvent(eventName, parameters);
+        Analytics.CustomEvent("wear", parameters);
 
         FashionManager.Wear(wearItem);
     }
