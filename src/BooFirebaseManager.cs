@@ -118,12 +118,12 @@ public class BooFirebaseManager : MonoBehaviour {
             .ToLower());
     }
     
-    public static string Hash(string strToEncrypt) {
+    public static string Hash(string strToHash) {
         UTF8Encoding ue = new UTF8Encoding();
-        byte[] bytes = ue.GetBytes(strToEncrypt);
+        byte[] bytes = ue.GetBytes(strToHash);
 
-        SHA256Managed hashstring = new SHA256Managed();
-        byte[] hash = hashstring.ComputeHash(bytes);
+        SHA256Managed sha256 = new SHA256Managed();
+        byte[] hash = sha256.ComputeHash(bytes);
         string hashString =string.Empty;
         
         for (int x = 0; x < hash.Length; x++)

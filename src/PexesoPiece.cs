@@ -15,8 +15,8 @@ public class PexesoPiece : MonoBehaviour {
 	private float mDismissAnim = 0f;
 	private bool mShowed = false;
 	
-	private CanvasRenderer mRenderer1;
-	private CanvasRenderer mRenderer2;
+	private CanvasRenderer mFrontRenderer;
+	private CanvasRenderer mBackRenderer;
 	
 	#region Unity Methods
 	
@@ -28,8 +28,8 @@ public class PexesoPiece : MonoBehaviour {
 		Front = transform.Find ("Front").gameObject;
 		Back = Front.transform.Find ("Back").gameObject;
 		
-		mRenderer1 = Front.GetComponent<CanvasRenderer>();
-		mRenderer2 = Back.GetComponent<CanvasRenderer>();
+		mFrontRenderer = Front.GetComponent<CanvasRenderer>();
+		mBackRenderer = Back.GetComponent<CanvasRenderer>();
 	}
 	
 	void Start() {
@@ -54,8 +54,8 @@ public class PexesoPiece : MonoBehaviour {
 			mDismissAnim += Time.unscaledDeltaTime * (1.0f / 0.5f);
 		
 		mDismissAnim = Mathf.Clamp01 (mDismissAnim);
-		mRenderer1.SetAlpha(1f - mDismissAnim);
-		mRenderer2.SetAlpha(1f - mDismissAnim);
+		mFrontRenderer.SetAlpha(1f - mDismissAnim);
+		mBackRenderer.SetAlpha(1f - mDismissAnim);
 	}
 	
 	#endregion
@@ -72,8 +72,8 @@ public class PexesoPiece : MonoBehaviour {
 	
 	public void Reset() {
 		Back.SetActive(true);
-		mRenderer1.SetAlpha(1f);
-		mRenderer2.SetAlpha(1f);
+		mFrontRenderer.SetAlpha(1f);
+		mBackRenderer.SetAlpha(1f);
 		
 		mDismissed = false;
 		mShowed = false;

@@ -306,23 +306,23 @@ public class Simulation : MonoBehaviour {
     private static DateTime IsNightSleepDate, IsNightWakeDate;
 
     public static bool IsNight(DateTime time){
-		DateTime time1 = time.ToLocalTime();
+		DateTime localTime = time.ToLocalTime();
 		
 		// Day of year plus year, so the same day always gets the same bedtime and wake time.
-		int seed = time1.DayOfYear + time1.Year;
+		int seed = localTime.DayOfYear + localTime.Year;
 		if (seed != IsNightSeed) {
 			IsNightSeed = seed;
-			System.Random utcRandomNight = new System.Random(seed);
+			System.Random nightRandom = new System.Random(seed);
 			
 			// sleep from 19 to 20 hour
-			IsNightSleepDate = new DateTime(time1.Year, time1.Month, time1.Day, 19 + utcRandomNight.Next(2), utcRandomNight.Next(60), utcRandomNight.Next(60));
+			IsNightSleepDate = new DateTime(localTime.Year, localTime.Month, localTime.Day, 19 + nightRandom.Next(2), nightRandom.Next(60), nightRandom.Next(60));
 			
 			// wake from 7 to 8 hour
-			IsNightWakeDate = new DateTime(time1.Year, time1.Month, time1.Day, 7 + utcRandomNight.Next(2), utcRandomNight.Next(60), utcRandomNight.Next(60));
+			IsNightWakeDate = new DateTime(localTime.Year, localTime.Month, localTime.Day, 7 + nightRandom.Next(2), nightRandom.Next(60), nightRandom.Next(60));
 		}
 		
 		// Night means after that day's bedtime or before that day's wake time, both on local time.
-		if (time1 >= IsNightSleepDate || time1 <= IsNightWakeDate) {
+		if (localTime >= IsNightSleepDate || localTime <= IsNightWakeDate) {
 			return true;
 		}
 		

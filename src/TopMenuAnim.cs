@@ -34,11 +34,11 @@ public class TopMenuAnim : MonoBehaviour
 
     void Awake()
 	{
-		var mShopItems = transform.Find("Items");
-		mItemArray = new Image[mShopItems.childCount][];
-		for (var i = 0; i < mShopItems.childCount; i++)
+		var shopItems = transform.Find("Items");
+		mItemArray = new Image[shopItems.childCount][];
+		for (var i = 0; i < shopItems.childCount; i++)
 		{
-			mItemArray[i] = mShopItems.GetChild(i).GetComponentsInChildren<Image>();
+			mItemArray[i] = shopItems.GetChild(i).GetComponentsInChildren<Image>();
 		}
 		mClose = transform.Find("Close").GetComponentsInChildren<Image>();
 	}
@@ -63,8 +63,8 @@ public class TopMenuAnim : MonoBehaviour
             var a = i * step - AngleCorrection;
             var offsetx = Mathf.Cos(a) * Range * val;
             var offsety = Mathf.Sin(a) * Range * val;
-            var r1 = mItemArray[i][0];
-            r1.rectTransform.anchoredPosition = new Vector2(mClose[0].rectTransform.anchoredPosition.x - offsetx, mClose[0].rectTransform.anchoredPosition.y - offsety);
+            var itemImage = mItemArray[i][0];
+            itemImage.rectTransform.anchoredPosition = new Vector2(mClose[0].rectTransform.anchoredPosition.x - offsetx, mClose[0].rectTransform.anchoredPosition.y - offsety);
             setAlpha(mItemArray[i], val);
         }
         middle = mItemArray.Length - middle;
@@ -77,8 +77,8 @@ public class TopMenuAnim : MonoBehaviour
             var a = i * step - AngleCorrection;
             var offsetx = Mathf.Cos(a) * HalfRange * val;
             var offsety = Mathf.Sin(a) * HalfRange * val;
-            var r1 = mItemArray[mItemArray.Length * 2 / 3 + i][0];
-            r1.rectTransform.anchoredPosition = new Vector2(mClose[0].rectTransform.anchoredPosition.x - offsetx, mClose[0].rectTransform.anchoredPosition.y - offsety);
+            var itemImage = mItemArray[mItemArray.Length * 2 / 3 + i][0];
+            itemImage.rectTransform.anchoredPosition = new Vector2(mClose[0].rectTransform.anchoredPosition.x - offsetx, mClose[0].rectTransform.anchoredPosition.y - offsety);
             // The item at index 5 keeps whatever alpha it has so it stays visible while the menu
             // is closed.
             if (i + (mItemArray.Length * 2 / 3) != mAlwaysVisibleIndex)

@@ -51,12 +51,12 @@ public class TravelShop2 : MonoBehaviour
 			t.anchoredPosition = new Vector2(0, -i*62+4);
 			setupItem(go, items.items[i]);
 		}
-		var rt2 = List.GetComponent<RectTransform>();
+		var listRect = List.GetComponent<RectTransform>();
 		// The scroll position and velocity are reset so a new list opens at the top and is not
 		// still scrolling.
-		rt2.anchoredPosition = new Vector2();
+		listRect.anchoredPosition = new Vector2();
 		List.transform.parent.GetComponent<ScrollRect>().velocity = new Vector2();
-		rt2.sizeDelta = new Vector2(rt2.sizeDelta.x, items.items.Length * 62);
+		listRect.sizeDelta = new Vector2(listRect.sizeDelta.x, items.items.Length * 62);
 	}
 
 	public void Hide()

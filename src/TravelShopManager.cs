@@ -267,8 +267,8 @@ public class TravelShopManager : MonoBehaviour
             {
                 int gameTimeInDays = (int)SerializableSingleton<GameState>.instance.GameTime;
 
-                TextAsset MedicalConfiguration = this.MedicalConfiguration[UnityEngine.Random.Range(0, this.MedicalConfiguration.Length)];
-                ConsumableItem[] consumableItems = ConsumableItems.Load(MedicalConfiguration).items;
+                TextAsset configuration = MedicalConfiguration[UnityEngine.Random.Range(0, MedicalConfiguration.Length)];
+                ConsumableItem[] consumableItems = ConsumableItems.Load(configuration).items;
                 ConsumableItem consumableItem = null;
                 // Redraws until the item has a disease and is unlocked by today's day, unless
                 // UnlockAllItems is set. The chosen configuration must hold at least one such item
