@@ -1,7 +1,7 @@
 using System.Linq;
 using Xunit;
 
-// Job 15's reminders and job 16, the account.
+// The reminders of the settings, and the account.
 public class AccountTests {
 	[Fact]
 	public void PausingSchedulesTheRemindersOnlyWhenSwitchedOn() {

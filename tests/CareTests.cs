@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 7 (doctor), 8 (kitchen) and 9 (play: petting, pocket money, quiz, memory game).
+// The doctor, the kitchen and play (petting, pocket money, quiz, memory game).
 public class CareTests {
 	// A started game without the first-run hint, its needs held still (the last step lies a day ahead).
 	static void start(Action<GameState> set) {

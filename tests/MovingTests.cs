@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 4: moving about between the screens of Main.
+// Moving about between the screens of Main.
 public class MovingTests {
 	[Fact]
 	public void ScreensOpenFromMainAndGoBackThroughTheStack() {

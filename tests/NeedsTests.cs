@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 3, 10, 14 and 15: needs over time, rest, the random event and the settings, through the Main scene.
+// Needs over time, rest, the random event and the settings, through the Main scene.
 public class NeedsTests {
 	static GameState State { get { return GameState.instance; } }
 

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 11, 12, 13 and 17: selfie and sharing, the in-app shop, achievements and the leaderboard,
+// Selfie and sharing, the in-app shop, achievements and the leaderboard,
 // the small parts the scenes use.
 public class SocialTests {
 	static GooglePlayManager play { get { return Singleton<GooglePlayManager>.Instance; } }

@@ -1,7 +1,7 @@
 using System.IO;
 using Xunit;
 
-// Jobs 1 and 2: the start opens the tutorial on a first run and Main once a state is saved.
+// The start opens the tutorial on a first run and Main once a state is saved.
 public class StartTests {
 	[Fact]
 	public void FirstRunShowsTheTutorial() {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5 and 6: the wardrobe and travelling, and the rules they rest on.
+// The wardrobe and travelling, and the rules they rest on.
 public class WearTravelTests {
 	const string Head = "Canvas/Wear/head/Item(Clone)#", Dlg = "Canvas/Dialog/Content/";
 
@@ -38,7 +38,7 @@ public class WearTravelTests {
 
 	static string Worn(string slot) { return State.CurrentWear.ContainsKey(slot) ? State.CurrentWear[slot].name : null; }
 
-	// Job 5: the head list marks new items, wears and takes off a free hat, previews and buys a cap.
+	// The head list marks new items, wears and takes off a free hat, previews and buys a cap.
 	[Fact]
 	public void WardrobeWearsTakesOffPreviewsAndBuys() {
 		Start(100);
@@ -80,7 +80,7 @@ public class WearTravelTests {
 		Assert.DoesNotContain("NotSeen", Game.Show());
 	}
 
-	// Job 6: a bought trip walks the paws to Paris, shows its info page and comes home.
+	// A bought trip walks the paws to Paris, shows its info page and comes home.
 	[Fact]
 	public void TravelBuysATripAndComesHome() {
 		Start(100);
